@@ -91,5 +91,104 @@ namespace ClientModX.Tests
             AssertShown(true, false, 2, 1);
             Assert.True(Control<GroupBox>("groupboxMods").Enabled);
         }
+
+        [Fact]
+        public void LoadReadsAFileWithoutBit0x100AsPe32Plus()
+        {
+            Load(WritePe("pe32plus.exe", 0x10 | 0x2, 1 * MiB, 8 * MiB));
+
+            AssertShown(false, true, 3, 0);
+            Assert.True(Control<GroupBox>("groupboxMods").Enabled);
+        }
+
+        [Theory]
+        [InlineData(0x100 | 0x20 | 0x2, MiB, 4 * MiB, 96, 4, 104, 4)]
+        // The high bits of the PE32+ reserves are set, so a 4-byte write would leave them.
+        [InlineData(0x10 | 0x2, 0x100000000UL + MiB, 0x100000000UL + 4 * MiB, 96, 8, 112, 8)]
+        public void SaveWritesTheChoicesInTheFileFormatAndReloads(ushort characteristics, ulong stack, ulong heap,
+            int stackAt, int stackWidth, int heapAt, int heapWidth)
+        {
+            string path = WritePe("save.exe", characteristics, stack, heap);
+            byte[] before = File.ReadAllBytes(path);
+            Load(path);
+            bool largeAddress = !Control<CheckBox>("checkbox2GiB").Checked;
+            bool trim = !Control<CheckBox>("checkboxTrimWork").Checked;
+            Control<CheckBox>("checkbox2GiB").Checked = largeAddress;
+            Control<CheckBox>("checkboxTrimWork").Checked = trim;
+            Control<ComboBox>("comboboxHeap").SelectedIndex = 3;
+            Control<ComboBox>("comboboxStack").SelectedIndex = 1;
+
+            Control<Button>("buttonSave").PerformClick();
+
+            byte[] after = File.ReadAllBytes(path);
+            ushort expected = (ushort)(characteristics ^ 0x30);
+            Assert.Equal(expected, BitConverter.ToUInt16(after, PeOffset + 22));
+            Assert.Equal(8 * MiB, ReadField(after, PeOffset + heapAt, heapWidth));
+            Assert.Equal(2 * MiB, ReadField(after, PeOffset + stackAt, stackWidth));
+            for (int i = 0; i < after.Length; i++)
+            {
+                bool written = (i >= PeOffset + 22 && i < PeOffset + 24)
+                    || (i >= PeOffset + heapAt && i < PeOffset + heapAt + heapWidth)
+                    || (i >= PeOffset + stackAt && i < PeOffset + stackAt + stackWidth);
+                if (!written)
+                {
+                    Assert.Equal(before[i], after[i]);
+                }
+            }
+            AssertShown(largeAddress, trim, 3, 1);
+            Assert.True(Control<GroupBox>("groupboxMods").Enabled);
+        }
+
+        private static ulong ReadField(byte[] data, int at, int width)
+        {
+            return width == 4 ? BitConverter.ToUInt32(data, at) : BitConverter.ToUInt64(data, at);
+        }
+
+        [Fact]
+        public void DefaultSetsTheRecommendedChoices()
+        {
+            Load(WritePe("default.exe", 0x100 | 0x10, 2 * MiB, 8 * MiB));
+
+            Control<Button>("buttonDefault").PerformClick();
+
+            AssertShown(true, false, 0, 0);
+        }
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(PeOffset + 1)]
+        public void LoadOfAFileThatIsNoPeChangesNothing(int brokenByte)
+        {
+            string path = WritePe("nope.exe", 0x100 | 0x10, 2 * MiB, 8 * MiB);
+            byte[] data = File.ReadAllBytes(path);
+            data[brokenByte] = (byte)'X';
+            File.WriteAllBytes(path, data);
+
+            Load(path);
+
+            AssertShown(true, false, 0, -1);
+            Assert.False(Control<GroupBox>("groupboxMods").Enabled);
+        }
+
+        [Fact]
+        public void AReserveSizeThatIsNotInAListLeavesItsSelection()
+        {
+            Load(WritePe("known.exe", 0x100, MiB, 8 * MiB));
+
+            Load(WritePe("odd.exe", 0x100, 3 * MiB, 3 * MiB));
+
+            AssertShown(false, false, 3, 0);
+        }
+
+        [Fact]
+        public void ANewPathDisablesTheMods()
+        {
+            string path = WritePe("path.exe", 0x100, MiB, MiB);
+            Load(path);
+
+            Control<TextBox>("textboxClientPath").Text = path + ".other";
+
+            Assert.False(Control<GroupBox>("groupboxMods").Enabled);
+        }
     }
 }
