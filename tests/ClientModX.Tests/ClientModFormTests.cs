@@ -34,7 +34,7 @@ namespace ClientModX.Tests
         }
 
         /// <summary>
-        /// A PE file with every other byte set to a pattern: PE32 (Characteristics bit 0x100) has
+        /// A PE file whose remaining bytes hold a letter pattern: PE32 (Characteristics bit 0x100) has
         /// 4-byte reserves at +96 and +104, PE32+ has 8-byte ones at +96 and +112.
         /// </summary>
         private string WritePe(string name, ushort characteristics, ulong stack, ulong heap)
