@@ -392,10 +392,10 @@ namespace ClientModX
                         binaryReader.BaseStream.Position = (long)((ulong)(this.posPeHeader + 22u));
                         ushort num2 = binaryReader.ReadUInt16();
                         this.flagCharakter = num2;
-                        // Bit 0x100 marks a 32-bit machine, which this tool reads as a PE32
-                        // optional header. Without that bit the header is read as PE32+, with
-                        // 8-byte size fields.
-                        if ((num2 & 256u) != 0)
+                        // The optional header's magic at signature + 24 is 0x20B for PE32+, with
+                        // 8-byte size fields, and 0x10B for PE32.
+                        binaryReader.BaseStream.Position = (long)((ulong)(this.posPeHeader + 24u));
+                        if (binaryReader.ReadUInt16() != 523u)
                         {
                             this.x64 = false;
                             // The optional header starts at signature + 24. In PE32 the stack
@@ -438,15 +438,15 @@ namespace ClientModX
                         }
 
                         
-                        // Only the low 32 bits of the 64-bit value are compared against the list
-                        // sizes.
+                        // A 64-bit value of 4 GiB or more is capped, so it matches no list size.
                         if (x64)
                         {
-                            this.sizeHeap = (uint)this.sizeHeap64;
+                            this.sizeHeap = (uint)Math.Min(this.sizeHeap64, uint.MaxValue);
                         }
                         // The heap list indexes 0 to 3 map to 1, 2, 4 and 8 MiB (1048576, 2097152,
-                        // 4194304, 8388608 bytes). Any other size leaves the current selection
-                        // unchanged.
+                        // 4194304, 8388608 bytes). Any other size clears the selection, so Save
+                        // leaves the file's heap reserve unchanged.
+                        this.comboboxHeap.SelectedIndex = -1;
                         uint num3 = this.sizeHeap;
                         if (num3 <= 4194304u)
                         {
@@ -474,10 +474,11 @@ namespace ClientModX
 
                         if (x64)
                         {
-                            this.sizeStack = (uint)this.sizeStack64;
+                            this.sizeStack = (uint)Math.Min(this.sizeStack64, uint.MaxValue);
                         }
                         // The stack list indexes 0 and 1 map to 1 MiB and 2 MiB. Any other size
-                        // leaves the current selection unchanged.
+                        // clears the selection, so Save leaves the file's stack reserve unchanged.
+                        this.comboboxStack.SelectedIndex = -1;
                         uint num4 = this.sizeStack;
                         if (num4 != 1048576u)
                         {
@@ -497,6 +498,7 @@ namespace ClientModX
             }
             catch (Exception exception)
             {
+                this.fs?.Close();
                 this.ShowException(exception);
             }
 

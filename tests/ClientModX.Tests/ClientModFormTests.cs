@@ -13,6 +13,8 @@ namespace ClientModX.Tests
     {
         private const int PeOffset = 0x80;
         private const uint MiB = 1048576u;
+        private const ushort Pe32 = 0x10B;
+        private const ushort Pe32Plus = 0x20B;
         private readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         private readonly ClientModForm form = new ClientModForm();
 
@@ -34,10 +36,10 @@ namespace ClientModX.Tests
         }
 
         /// <summary>
-        /// A PE file whose remaining bytes hold a letter pattern: PE32 (Characteristics bit 0x100) has
-        /// 4-byte reserves at +96 and +104, PE32+ has 8-byte ones at +96 and +112.
+        /// A PE file whose remaining bytes hold a letter pattern: PE32 (magic 0x10B) has 4-byte
+        /// reserves at +96 and +104, PE32+ (magic 0x20B) has 8-byte ones at +96 and +112.
         /// </summary>
-        private string WritePe(string name, ushort characteristics, ulong stack, ulong heap)
+        private string WritePe(string name, ushort magic, ushort characteristics, ulong stack, ulong heap)
         {
             byte[] data = new byte[0x200];
             for (int i = 0; i < data.Length; i++)
@@ -49,7 +51,8 @@ namespace ClientModX.Tests
             BitConverter.GetBytes(PeOffset).CopyTo(data, 0x3C);
             new byte[] { (byte)'P', (byte)'E', 0, 0 }.CopyTo(data, PeOffset);
             BitConverter.GetBytes(characteristics).CopyTo(data, PeOffset + 22);
-            if ((characteristics & 0x100) != 0)
+            BitConverter.GetBytes(magic).CopyTo(data, PeOffset + 24);
+            if (magic == Pe32)
             {
                 BitConverter.GetBytes((uint)stack).CopyTo(data, PeOffset + 96);
                 BitConverter.GetBytes((uint)heap).CopyTo(data, PeOffset + 104);
@@ -86,29 +89,30 @@ namespace ClientModX.Tests
         public void LoadShowsWhatAPe32FileHolds()
         {
             Control<CheckBox>("checkboxTrimWork").Checked = true;
-            Load(WritePe("pe32.exe", 0x100 | 0x20 | 0x2, 2 * MiB, 4 * MiB));
+            // An any-CPU image: PE32 without the 32-bit-machine bit 0x100.
+            Load(WritePe("pe32.exe", Pe32, 0x20 | 0x2, 2 * MiB, 4 * MiB));
 
             AssertShown(true, false, 2, 1);
             Assert.True(Control<GroupBox>("groupboxMods").Enabled);
         }
 
         [Fact]
-        public void LoadReadsAFileWithoutBit0x100AsPe32Plus()
+        public void LoadShowsWhatAPe32PlusFileHolds()
         {
-            Load(WritePe("pe32plus.exe", 0x10 | 0x2, 1 * MiB, 8 * MiB));
+            Load(WritePe("pe32plus.exe", Pe32Plus, 0x10 | 0x2, 1 * MiB, 8 * MiB));
 
             AssertShown(false, true, 3, 0);
             Assert.True(Control<GroupBox>("groupboxMods").Enabled);
         }
 
         [Theory]
-        [InlineData(0x100 | 0x20 | 0x2, MiB, 4 * MiB, 96, 4, 104, 4)]
+        [InlineData(Pe32, 0x20 | 0x2, MiB, 4 * MiB, 96, 4, 104, 4)]
         // The high bits of the PE32+ reserves are set, so a 4-byte write would leave them.
-        [InlineData(0x10 | 0x2, 0x100000000UL + MiB, 0x100000000UL + 4 * MiB, 96, 8, 112, 8)]
-        public void SaveWritesTheChoicesInTheFileFormatAndReloads(ushort characteristics, ulong stack, ulong heap,
-            int stackAt, int stackWidth, int heapAt, int heapWidth)
+        [InlineData(Pe32Plus, 0x10 | 0x2, 0x100000000UL + MiB, 0x100000000UL + 4 * MiB, 96, 8, 112, 8)]
+        public void SaveWritesTheChoicesInTheFileFormatAndReloads(ushort magic, ushort characteristics, ulong stack,
+            ulong heap, int stackAt, int stackWidth, int heapAt, int heapWidth)
         {
-            string path = WritePe("save.exe", characteristics, stack, heap);
+            string path = WritePe("save.exe", magic, characteristics, stack, heap);
             byte[] before = File.ReadAllBytes(path);
             Load(path);
             bool largeAddress = !Control<CheckBox>("checkbox2GiB").Checked;
@@ -147,7 +151,7 @@ namespace ClientModX.Tests
         [Fact]
         public void DefaultSetsTheRecommendedChoices()
         {
-            Load(WritePe("default.exe", 0x100 | 0x10, 2 * MiB, 8 * MiB));
+            Load(WritePe("default.exe", Pe32, 0x100 | 0x10, 2 * MiB, 8 * MiB));
 
             Control<Button>("buttonDefault").PerformClick();
 
@@ -159,7 +163,7 @@ namespace ClientModX.Tests
         [InlineData(PeOffset + 1)]
         public void LoadOfAFileThatIsNoPeChangesNothing(int brokenByte)
         {
-            string path = WritePe("nope.exe", 0x100 | 0x10, 2 * MiB, 8 * MiB);
+            string path = WritePe("nope.exe", Pe32, 0x100 | 0x10, 2 * MiB, 8 * MiB);
             byte[] data = File.ReadAllBytes(path);
             data[brokenByte] = (byte)'X';
             File.WriteAllBytes(path, data);
@@ -170,20 +174,27 @@ namespace ClientModX.Tests
             Assert.False(Control<GroupBox>("groupboxMods").Enabled);
         }
 
-        [Fact]
-        public void AReserveSizeThatIsNotInAListLeavesItsSelection()
+        [Theory]
+        [InlineData(Pe32, 3 * MiB, 3 * MiB)]
+        // Above 4 GiB, with low 32 bits that match a list size.
+        [InlineData(Pe32Plus, 0x100000000UL + MiB, 0x100000000UL + 8 * MiB)]
+        public void AReserveSizeThatIsNotInAListIsShownAsNoneAndKeptOnSave(ushort magic, ulong stack, ulong heap)
         {
-            Load(WritePe("known.exe", 0x100, MiB, 8 * MiB));
+            Load(WritePe("known.exe", magic, 0x100, MiB, 8 * MiB));
+            string path = WritePe("odd.exe", magic, 0x100, stack, heap);
+            byte[] before = File.ReadAllBytes(path);
 
-            Load(WritePe("odd.exe", 0x100, 3 * MiB, 3 * MiB));
+            Load(path);
+            AssertShown(false, false, -1, -1);
+            Control<Button>("buttonSave").PerformClick();
 
-            AssertShown(false, false, 3, 0);
+            Assert.Equal(before, File.ReadAllBytes(path));
         }
 
         [Fact]
         public void ANewPathDisablesTheMods()
         {
-            string path = WritePe("path.exe", 0x100, MiB, MiB);
+            string path = WritePe("path.exe", Pe32, 0x100, MiB, MiB);
             Load(path);
 
             Control<TextBox>("textboxClientPath").Text = path + ".other";
