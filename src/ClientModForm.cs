@@ -70,12 +70,11 @@ namespace ClientModX
         }
 
 
-        private void dr()
+        private void DisposeComponents()
         {
-            IContainer iContainer = this.components;
-            if (iContainer != null)
+            if (this.components != null)
             {
-                iContainer.Dispose();
+                this.components.Dispose();
             }
         }
 
@@ -328,8 +327,8 @@ namespace ClientModX
         }
 
         /// <summary>
-        /// Managed disposal runs dr first, and the finally block still reaches base.Dispose if it
-        /// throws.
+        /// Managed disposal runs DisposeComponents first, and the finally block still reaches
+        /// base.Dispose if it throws.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -337,7 +336,7 @@ namespace ClientModX
             {
                 try
                 {
-                    this.dr();
+                    this.DisposeComponents();
                 }
                 finally
                 {
