@@ -84,7 +84,7 @@ namespace ClientModX
             {
                 MessageBox.Show(labelFileNotFound.Text);
             }
-            else if (exception is System.IO.IOException)
+            else if (exception is IOException)
             {
                 MessageBox.Show(labelIOException.Text, labelErrorLoading.Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
@@ -368,41 +368,36 @@ namespace ClientModX
             this.fileCurrent = this.textboxClientPath.Text;
             try
             {
-                FileStream fileStream = new FileStream(this.fileCurrent, FileMode.Open);
-                this.fs = fileStream;
-                BinaryReader binaryReader = new BinaryReader(fileStream);
+                this.fs = new FileStream(this.fileCurrent, FileMode.Open);
+                BinaryReader binaryReader = new BinaryReader(this.fs);
                 // A DOS executable starts with "MZ". Any other file is closed without a message,
                 // and the mods group stays as it was.
-                string text = new string(binaryReader.ReadChars(2));
-                if (text == "MZ")
+                if (new string(binaryReader.ReadChars(2)) == "MZ")
                 {
                     // Offset 60 (0x3C) holds the 32-bit file offset of the PE signature.
                     binaryReader.BaseStream.Position = 60L;
-                    uint num = binaryReader.ReadUInt32();
-                    this.posPeHeader = num;
-                    binaryReader.BaseStream.Position = (long)((ulong)num);
-                    string text2 = new string(binaryReader.ReadChars(4));
+                    this.posPeHeader = binaryReader.ReadUInt32();
+                    binaryReader.BaseStream.Position = this.posPeHeader;
                     // The signature is "PE" followed by two zero bytes. The COFF file header
                     // follows it.
-                    if (text2 == "PE\0\0")
+                    if (new string(binaryReader.ReadChars(4)) == "PE\0\0")
                     {
                         // Characteristics sits 22 bytes past the signature: 4 bytes of signature
                         // plus 18 bytes of COFF fields.
-                        binaryReader.BaseStream.Position = (long)((ulong)(this.posPeHeader + 22u));
-                        ushort num2 = binaryReader.ReadUInt16();
-                        this.flagCharakter = num2;
+                        binaryReader.BaseStream.Position = this.posPeHeader + 22u;
+                        this.flagCharakter = binaryReader.ReadUInt16();
                         // The optional header's magic at signature + 24 is 0x20B for PE32+, with
                         // 8-byte size fields, and 0x10B for PE32.
-                        binaryReader.BaseStream.Position = (long)((ulong)(this.posPeHeader + 24u));
+                        binaryReader.BaseStream.Position = this.posPeHeader + 24u;
                         if (binaryReader.ReadUInt16() != 523u)
                         {
                             this.x64 = false;
                             // The optional header starts at signature + 24. In PE32 the stack
                             // reserve is at optional offset 72 (24 + 72 = 96) and the heap reserve
                             // at 80 (= 104).
-                            binaryReader.BaseStream.Position = (long)((ulong)(this.posPeHeader + 96u));
+                            binaryReader.BaseStream.Position = this.posPeHeader + 96u;
                             this.sizeStack = binaryReader.ReadUInt32();
-                            binaryReader.BaseStream.Position = (long)((ulong)(this.posPeHeader + 104u));
+                            binaryReader.BaseStream.Position = this.posPeHeader + 104u;
                             this.sizeHeap = binaryReader.ReadUInt32();
                         }
                         else
@@ -411,9 +406,9 @@ namespace ClientModX
                             // In PE32+ the stack reserve is also at signature + 96, but it is 8
                             // bytes wide. That moves the heap reserve to optional offset 88 (=
                             // 112).
-                            binaryReader.BaseStream.Position = (long)((ulong)(this.posPeHeader + 96u));
+                            binaryReader.BaseStream.Position = this.posPeHeader + 96u;
                             this.sizeStack64 = binaryReader.ReadUInt64();
-                            binaryReader.BaseStream.Position = (long)((ulong)(this.posPeHeader + 112u));
+                            binaryReader.BaseStream.Position = this.posPeHeader + 112u;
                             this.sizeHeap64 = binaryReader.ReadUInt64();
                         }
                         this.groupboxMods.Enabled = true;
@@ -446,16 +441,15 @@ namespace ClientModX
                         // 4194304, 8388608 bytes). Any other size clears the selection, so Save
                         // leaves the file's heap reserve unchanged.
                         this.comboboxHeap.SelectedIndex = -1;
-                        uint num3 = this.sizeHeap;
-                        if (num3 <= 4194304u)
+                        if (this.sizeHeap <= 4194304u)
                         {
-                            if (num3 != 1048576u)
+                            if (this.sizeHeap != 1048576u)
                             {
-                                if (num3 == 2097152u)
+                                if (this.sizeHeap == 2097152u)
                                 {
                                     this.comboboxHeap.SelectedIndex = 1;
                                 }
-                                else if (num3 == 4194304u)
+                                else if (this.sizeHeap == 4194304u)
                                 {
                                     this.comboboxHeap.SelectedIndex = 2;
                                 }
@@ -465,7 +459,7 @@ namespace ClientModX
                                 this.comboboxHeap.SelectedIndex = 0;
                             }
                         }
-                        else if (num3 == 8388608u)
+                        else if (this.sizeHeap == 8388608u)
                         {
                             this.comboboxHeap.SelectedIndex = 3;
                         }
@@ -478,10 +472,9 @@ namespace ClientModX
                         // The stack list indexes 0 and 1 map to 1 MiB and 2 MiB. Any other size
                         // clears the selection, so Save leaves the file's stack reserve unchanged.
                         this.comboboxStack.SelectedIndex = -1;
-                        uint num4 = this.sizeStack;
-                        if (num4 != 1048576u)
+                        if (this.sizeStack != 1048576u)
                         {
-                            if (num4 == 2097152u)
+                            if (this.sizeStack == 2097152u)
                             {
                                 this.comboboxStack.SelectedIndex = 1;
                             }
@@ -519,9 +512,8 @@ namespace ClientModX
         {
             try
             {
-                FileStream fileStream = new FileStream(this.fileCurrent, FileMode.Open);
-                this.fs = fileStream;
-                BinaryWriter binaryWriter = new BinaryWriter(fileStream);
+                this.fs = new FileStream(this.fileCurrent, FileMode.Open);
+                BinaryWriter binaryWriter = new BinaryWriter(this.fs);
                 // Only bits 0x20 and 0x10 are changed. All other characteristic bits are written
                 // back as they were read.
                 if (checkbox2GiB.Checked)
@@ -541,14 +533,14 @@ namespace ClientModX
                 {
                     this.flagCharakter = (ushort)(flagCharakter & ~16u);
                 }
-                binaryWriter.BaseStream.Position = (long)((ulong)(this.posPeHeader + 22u));
+                binaryWriter.BaseStream.Position = this.posPeHeader + 22u;
                 binaryWriter.Write(this.flagCharakter);
                 // The field width must match the header format found at load time: 8 bytes for
                 // PE32+ and 4 bytes for PE32. Writing the wrong width would overwrite the
                 // neighbouring field.
                 if (x64)
                 {
-                    binaryWriter.BaseStream.Position = (long)((ulong)(this.posPeHeader + 112u));
+                    binaryWriter.BaseStream.Position = this.posPeHeader + 112u;
                     // If nothing is selected (index -1), no bytes are written and the heap reserve
                     // in the file is left unchanged.
                     switch (this.comboboxHeap.SelectedIndex)
@@ -567,7 +559,7 @@ namespace ClientModX
                             break;
                     }
 
-                    binaryWriter.BaseStream.Position = (long)((ulong)(this.posPeHeader + 96u));
+                    binaryWriter.BaseStream.Position = this.posPeHeader + 96u;
                     // The stack is written after the heap, so the position is set again first.
                     // Index -1 leaves the stack reserve unchanged.
                     switch (this.comboboxStack.SelectedIndex)
@@ -582,7 +574,7 @@ namespace ClientModX
                 }
                 else
                 {
-                    binaryWriter.BaseStream.Position = (long)((ulong)(this.posPeHeader + 104u));
+                    binaryWriter.BaseStream.Position = this.posPeHeader + 104u;
                     switch (this.comboboxHeap.SelectedIndex)
                     {
                         case 0:
@@ -599,7 +591,7 @@ namespace ClientModX
                             break;
                     }
 
-                    binaryWriter.BaseStream.Position = (long)((ulong)(this.posPeHeader + 96u));
+                    binaryWriter.BaseStream.Position = this.posPeHeader + 96u;
                     switch (this.comboboxStack.SelectedIndex)
                     {
                         case 0:
